@@ -54,6 +54,8 @@ namespace SelveNex
 
     private Microsoft.Office.Interop.Outlook._Application _outlookApp => base.HostApplication as Microsoft.Office.Interop.Outlook._Application;
 
+    public static new AddinModule CurrentInstance => ADXAddinModule.CurrentInstance as AddinModule;
+
     public AddinModule()
     {
       _log.Information( "Create AddinModule ..." );

@@ -114,7 +114,7 @@ namespace SelveNex.Services.MailArchiving
             }
             finally
             {
-                if (mailItem != null)
+                if (mailItem != null && Marshal.IsComObject(mailItem))
                 {
                     // Releases the COM reference right away so Outlook does not keep each exported
                     // item open.

@@ -1,0 +1,9 @@
+namespace SelveNex.Forms;
+
+public enum MessageBoxType
+{
+    Information,
+    Warning,
+    Error,
+    Confirm
+}

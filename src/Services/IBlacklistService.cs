@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace SelveNex.Services
+{
+    public interface IBlacklistService
+    {
+        void AddSenderAddressesToBlacklist(HashSet<string> senderAddresses);
+    }
+}

@@ -1,0 +1,6 @@
+namespace SelveNex.Services
+{
+    public interface ISolterixDesktopService
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace Solterix.Outlook
+{
+    public static class User32Invoke
+    {
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern bool AllowSetForegroundWindow(int dwProcessId);
+    }
+}
