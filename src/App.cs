@@ -86,6 +86,24 @@ namespace SelveNex
         public string AppDataPath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), AppName);
 
         /// <summary>
+        /// The appliance session of older versions. This version opens none, so nothing sets these.
+        /// </summary>
+        public Solterix.Appliance.Api.Types.GroupPolicy GroupPolicy { get; set; }
+
+        public Solterix.Appliance.Api.ApplianceClient Client { get; set; }
+
+        public Solterix.Appliance.Api.UserStore UserStore { get; set; }
+
+        public long UserId { get; set; }
+
+        public event EventHandler ClientSessionInitialized;
+
+        public bool IsConnected()
+        {
+            return Client != null;
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="App"/> class.
         /// </summary>
         private App()

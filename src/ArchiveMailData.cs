@@ -1,13 +1,5 @@
 namespace SelveNex
 {
-    public enum ArchiveState
-    {
-        Pending,
-        Processing,
-        Successfull,
-        Failed
-    }
-
     public class ArchiveMailData
     {
         private string itemEntryID;

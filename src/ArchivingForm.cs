@@ -5,6 +5,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Microsoft.Office.Interop.Outlook;
+using SelveNex.Forms;
 using SelveNex.Properties;
 using SolterixGuiViews;
 using System;
@@ -20,6 +21,9 @@ namespace SelveNex
     {
         private List<ArchiveMailData> itemList = new List<ArchiveMailData>();
         private _Application outlookApp;
+        private MAPIFolder folder;
+        private MAPIFolder currentFolder;
+        private MAPIFolder targetFolderAfterArchiving;
         /// <summary>
         /// Store of the first folder read. Subfolder recursion keeps it, and every later
         /// GetItemFromID uses it, so all listed mails are looked up in that one store.
@@ -127,7 +131,7 @@ namespace SelveNex
             }
             catch (System.Exception ex)
             {
-                RdxMessageBox.ShowError(ex.Message, AddinModule.CurrentInstance.GetActiveWin32Window());
+                MessageBoxForm.ShowError(ex.Message, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow());
             }
             finally
             {
@@ -484,7 +488,7 @@ namespace SelveNex
             if (e.Column == gridColumnSize)
             {
                 // Only the shown text is formatted. The cell value stays the raw byte count.
-                e.DisplayText = Utils.FormatBytes((long)e.Value);
+                e.DisplayText = SolterixGuiViews.Utils.FormatBytes((long)e.Value);
             }
         }
 
@@ -519,14 +523,14 @@ namespace SelveNex
         {
             if (barCheckItemMoveToFolder.Checked)
             {
-                if (RdxMessageBox.Confirm(I18n.GetTextFormat("AfterArchivingItemsTheyWillBeMovedToTheFollowingFolderDoYouWantToContinue", new object[] { currentFolder.FolderPath }), false, AddinModule.CurrentInstance.GetActiveWin32Window()) != DialogResult.Yes)
+                if (MessageBoxForm.Confirm(I18n.GetTextFormat("AfterArchivingItemsTheyWillBeMovedToTheFollowingFolderDoYouWantToContinue", new object[] { currentFolder.FolderPath }), false, out _, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow()) != DialogResult.Yes)
                 {
                     return;
                 }
             }
             else if (barCheckItemDeleteMail.Checked)
             {
-                if (RdxMessageBox.Confirm(I18n.GetText("AfterArchivingItemsTheyWillBeDeletedDoYouWantToContinue"), false, AddinModule.CurrentInstance.GetActiveWin32Window()) != DialogResult.Yes)
+                if (MessageBoxForm.Confirm(I18n.GetText("AfterArchivingItemsTheyWillBeDeletedDoYouWantToContinue"), false, out _, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow()) != DialogResult.Yes)
                 {
                     return;
                 }
@@ -548,7 +552,7 @@ namespace SelveNex
             }
             catch (System.Exception ex)
             {
-                RdxMessageBox.ShowError(ex.Message, AddinModule.CurrentInstance.GetActiveWin32Window());
+                MessageBoxForm.ShowError(ex.Message, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow());
             }
             finally
             {
@@ -561,7 +565,7 @@ namespace SelveNex
 
         private void barButtonItemCancel_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (RdxMessageBox.Confirm(I18n.GetText("DoYouWantToCancelTheMessageArchiving"), false, AddinModule.CurrentInstance.GetActiveWin32Window()) == DialogResult.Yes)
+            if (MessageBoxForm.Confirm(I18n.GetText("DoYouWantToCancelTheMessageArchiving"), false, out _, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow()) == DialogResult.Yes)
             {
                 cancel = true;
                 barButtonItemCancel.Enabled = false;
@@ -573,7 +577,7 @@ namespace SelveNex
             if (barCheckItemNone.Checked)
             {
                 barSubItemActionAfterArchiving.Caption = I18n.GetText("None");
-                barSubItemActionAfterArchiving.Glyph = Resources.mail;
+                barSubItemActionAfterArchiving.Glyph = Properties.Resources.mail;
                 barSubItemActionAfterArchiving.Hint = I18n.GetText("NoActionWillBeDoneAfterArchiving");
             }
         }
@@ -603,7 +607,7 @@ namespace SelveNex
                             if (targetFolderAfterArchiving != null)
                             {
                                 barSubItemActionAfterArchiving.Caption = I18n.GetText("MoveToFolder");
-                                barSubItemActionAfterArchiving.Glyph = Resources.mail_forward;
+                                barSubItemActionAfterArchiving.Glyph = Properties.Resources.mail_forward;
                                 barSubItemActionAfterArchiving.Hint = targetFolderAfterArchiving.FolderPath;
                             }
                         }
@@ -636,7 +640,7 @@ namespace SelveNex
             if (barCheckItemDeleteMail.Checked)
             {
                 barSubItemActionAfterArchiving.Caption = I18n.GetText("DeleteMail");
-                barSubItemActionAfterArchiving.Glyph = Resources.mail_delete;
+                barSubItemActionAfterArchiving.Glyph = Properties.Resources.mail_delete;
                 barSubItemActionAfterArchiving.Hint = I18n.GetText("MailsWillBeDeletedAfterArchiving");
             }
         }
@@ -769,7 +773,7 @@ namespace SelveNex
             // barSubItemActionAfterArchiving
             // 
             resources.ApplyResources(barSubItemActionAfterArchiving, "barSubItemActionAfterArchiving");
-            barSubItemActionAfterArchiving.Glyph = Resources.mail;
+            barSubItemActionAfterArchiving.Glyph = Properties.Resources.mail;
             barSubItemActionAfterArchiving.Id = 11;
             barSubItemActionAfterArchiving.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] { new DevExpress.XtraBars.LinkPersistInfo(barCheckItemNone), new DevExpress.XtraBars.LinkPersistInfo(barCheckItemMoveToFolder), new DevExpress.XtraBars.LinkPersistInfo(barCheckItemDeleteMail) });
             barSubItemActionAfterArchiving.Name = "barSubItemActionAfterArchiving";
@@ -801,7 +805,7 @@ namespace SelveNex
             // barSubItemOptions
             // 
             resources.ApplyResources(barSubItemOptions, "barSubItemOptions");
-            barSubItemOptions.Glyph = Resources.gear_preferences;
+            barSubItemOptions.Glyph = Properties.Resources.gear_preferences;
             barSubItemOptions.Id = 5;
             barSubItemOptions.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] { new DevExpress.XtraBars.LinkPersistInfo(barEditItemMaxSize), new DevExpress.XtraBars.LinkPersistInfo(barCheckItemIgnoreArchivedFlag, true) });
             barSubItemOptions.Name = "barSubItemOptions";
@@ -832,7 +836,7 @@ namespace SelveNex
             // barButtonItemStart
             // 
             resources.ApplyResources(barButtonItemStart, "barButtonItemStart");
-            barButtonItemStart.Glyph = Resources.run;
+            barButtonItemStart.Glyph = Properties.Resources.run;
             barButtonItemStart.Id = 6;
             barButtonItemStart.Name = "barButtonItemStart";
             barButtonItemStart.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(barButtonItemStart_ItemClick);
@@ -840,7 +844,7 @@ namespace SelveNex
             // barButtonItemCancel
             // 
             resources.ApplyResources(barButtonItemCancel, "barButtonItemCancel");
-            barButtonItemCancel.Glyph = Resources.stop;
+            barButtonItemCancel.Glyph = Properties.Resources.stop;
             barButtonItemCancel.Id = 7;
             barButtonItemCancel.Name = "barButtonItemCancel";
             barButtonItemCancel.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(barButtonItemCancel_ItemClick);
@@ -882,7 +886,7 @@ namespace SelveNex
             // barStaticItemErrorCount
             // 
             resources.ApplyResources(barStaticItemErrorCount, "barStaticItemErrorCount");
-            barStaticItemErrorCount.Glyph = Resources.error;
+            barStaticItemErrorCount.Glyph = Properties.Resources.error;
             barStaticItemErrorCount.Id = 16;
             barStaticItemErrorCount.Name = "barStaticItemErrorCount";
             barStaticItemErrorCount.TextAlignment = System.Drawing.StringAlignment.Near;
@@ -890,7 +894,7 @@ namespace SelveNex
             // barStaticItemWarningCount
             // 
             resources.ApplyResources(barStaticItemWarningCount, "barStaticItemWarningCount");
-            barStaticItemWarningCount.Glyph = Resources.warning;
+            barStaticItemWarningCount.Glyph = Properties.Resources.warning;
             barStaticItemWarningCount.Id = 17;
             barStaticItemWarningCount.Name = "barStaticItemWarningCount";
             barStaticItemWarningCount.TextAlignment = System.Drawing.StringAlignment.Near;
@@ -898,7 +902,7 @@ namespace SelveNex
             // barStaticItemOkCount
             // 
             resources.ApplyResources(barStaticItemOkCount, "barStaticItemOkCount");
-            barStaticItemOkCount.Glyph = Resources.ok;
+            barStaticItemOkCount.Glyph = Properties.Resources.ok;
             barStaticItemOkCount.Id = 18;
             barStaticItemOkCount.Name = "barStaticItemOkCount";
             barStaticItemOkCount.TextAlignment = System.Drawing.StringAlignment.Near;

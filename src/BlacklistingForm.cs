@@ -2,7 +2,7 @@ using AddinExpress.OL;
 using DevExpress.XtraEditors.Controls;
 using Microsoft.Office.Interop.Outlook;
 using Solterix.Appliance.Api.Types;
-using Solterix.Mail;
+using SelveNex.Forms;
 using SolterixGuiViews;
 using System;
 using System.Collections.Generic;
@@ -88,7 +88,7 @@ namespace SelveNex {
 
                             if (mail.SenderEmailAddress != null) {
                                 string address = mail.SenderEmailAddress.ToLower();
-                                if (Utils.IsValidEmail(address)) {
+                                if (SolterixGuiViews.Utils.IsValidEmail(address)) {
                                     if (!addresses.Contains(address)) {
                                         addresses.Add(address);
                                     }
@@ -147,7 +147,7 @@ namespace SelveNex {
         /// </summary>
         private async void btnOK_Click(object sender, EventArgs e) {
             if (checkedListBoxControl.CheckedItems.Count > 0) {
-                if (AlvarioMessageBox.Confirm(I18n.GetText("DoYouWantToAddTheSelectedEntriesToYourBlacklist"), false, AddinModule.CurrentInstance.GetActiveWin32Window()) == DialogResult.Yes) {
+                if (MessageBoxForm.Confirm(I18n.GetText("DoYouWantToAddTheSelectedEntriesToYourBlacklist"), false, out _, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow()) == DialogResult.Yes) {
                     await AddEntriesToBlacklist();
 
                     DialogResult = DialogResult.OK;

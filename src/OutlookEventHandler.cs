@@ -116,7 +116,7 @@ namespace SelveNex
             // warning.
             if (ProtectSolutionFolders)
             {
-                SolterixGuiViews.AlvarioMessageBox.ShowWarning("This folder is part of the SOLTERIX Addin. Do not add any items to this folder, please.", AddinModule.CurrentInstance.GetActiveWin32Window());
+                Forms.MessageBoxForm.ShowWarning("This folder is part of the SOLTERIX Addin. Do not add any items to this folder, please.", AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow());
             }
         }
 
@@ -147,7 +147,7 @@ namespace SelveNex
             if (ProtectSolutionFolders)
             {
                 e.Cancel = true;
-                SolterixGuiViews.AlvarioMessageBox.ShowInformation("This folder cannot be removed while the SOLTERIX Addin is active.", AddinModule.CurrentInstance.GetActiveWin32Window());
+                Forms.MessageBoxForm.ShowInformation("This folder cannot be removed while the SOLTERIX Addin is active.", AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow());
             }
         }
         public override void BeforeItemMove(object item, object moveTo, object sourceFolder, ADXCancelEventArgs e)

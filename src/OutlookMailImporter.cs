@@ -1,7 +1,6 @@
 using LumiSoft.Net.Mail;
 using Microsoft.Office.Interop.Outlook;
 using Solterix.Appliance.Api;
-using Solterix.Mail.Converter;
 using SolterixGuiViews;
 using System;
 using System.Collections.Generic;
@@ -49,12 +48,12 @@ namespace SelveNex {
                     mail.SaveAs(msgFile, OlSaveAsType.olMSG);
                     // The mail is saved as MSG and then converted, because the header parser and
                     // the import both take a MIME file.
-                    MailConverter.OutlookMessageToMimeMessage(msgFile, emlFile, mail.Subject);
+                    MessageConverter.ConvertMapiMessageToInternetMessage(msgFile, emlFile);
 
                     // The signed-in user's primary address goes into the list first. An unknown
                     // user yields "", which fails validation and adds nothing.
                     string primaryAddress = GetPrimaryAddress();
-                    if (Utils.IsValidEmail(primaryAddress)) {
+                    if (SolterixGuiViews.Utils.IsValidEmail(primaryAddress)) {
                         acl.Add(primaryAddress);
                     }
 
@@ -159,7 +158,7 @@ namespace SelveNex {
             // subclasses add nothing, and group members are not expanded.
             if (address.GetType() == typeof(Mail_t_Mailbox)) {
                 string emailAddress = ((Mail_t_Mailbox)address).Address;
-                if (Utils.IsValidEmail(emailAddress)) {
+                if (SolterixGuiViews.Utils.IsValidEmail(emailAddress)) {
                     acl.Add(emailAddress);
                 }
             }

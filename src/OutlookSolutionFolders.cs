@@ -15,6 +15,8 @@ namespace SelveNex
 
         private static OutlookSolutionFolders _instance;
 
+		private readonly Dictionary<SelveNexFolderTypes, MAPIFolder> _solutionMapiSubFolders;
+
 		public ADXOLSolutionFolder SolutionRootFolder { get; private set; }
 
 		public ImageList FolderImageList { get; set; }

@@ -41,7 +41,7 @@ namespace SelveNex.Forms
             // pictureBoxIcon
             // 
             resources.ApplyResources(this.pictureBoxIcon, "pictureBoxIcon");
-            this.pictureBoxIcon.Image = Resources.solterix_32;
+            this.pictureBoxIcon.Image = Properties.Resources.solterix_32;
             this.pictureBoxIcon.Name = "pictureBoxIcon";
             this.pictureBoxIcon.TabStop = false;
             // 

@@ -27,7 +27,7 @@ namespace Solterix.Outlook
         public static IntPtr GetOutlookWindowHandle(this ADXAddinModule module, object? window)
         {
             var caption = (window as _Explorer)?.Caption;
-            var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => caption != null && f.Text == caption);
+            var form = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => caption != null && f.Text == caption);
             return form?.Handle ?? IntPtr.Zero;
         }
     }

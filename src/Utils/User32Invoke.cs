@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace Solterix.Outlook
+namespace SelveNex.Utils
 {
     public static class User32Invoke
     {
