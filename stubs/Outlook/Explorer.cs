@@ -80,7 +80,7 @@ namespace Microsoft.Office.Interop.Outlook
             Controls.AddRange(new Control[] { _mails, _folders, _ribbon });
             RibbonTab("TabMail", "Home");
             foreach (var column in new[] { "Subject", "From", "Received", "Size" })
-                _mails.Columns.Add(column, column == "Subject" ? 380 : 160);
+                _mails.Columns.Add(column, column == "Subject" ? 320 : 140);
             AddFolders(store, _folders.Nodes);
             _folders.ExpandAll();
 

@@ -1,0 +1,155 @@
+// One short test a job of the add-in (shared/DESIGN.md, "Its jobs"), through the module as the start loads it.
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using SelveNex.Forms;
+using SelveNex.SolterixDesktop;
+using Xunit;
+
+namespace SelveNex.Tests
+{
+    [Collection("Host")]
+    public class JobTests
+    {
+        private readonly Host _host;
+
+        public JobTests(Host host)
+        {
+            _host = host;
+            Settings.Instance.SetWindowPosition = true;
+            Settings.Instance.FollowOutlookPosition = false;
+        }
+
+        [Fact]
+        public void LoadLogsTheVersionStopsAtTheLicenceAndSetsTheControls()
+        {
+            var log = _host.Log();
+            Assert.Contains("Outlook Version 16.0.0.0 (Outlook 2016)", log);
+            Assert.Contains("Unhandled exception: The licence is not valid", log);
+            Assert.Equal(I18n.GetText("Settings"), _host.Control<AddinExpress.MSO.ADXRibbonButton>("adxRibbonButtonSettings").Caption);
+            Assert.NotNull(_host.Control<AddinExpress.MSO.ADXRibbonButton>("adxRibbonButtonArchiveFolder").Glyph);
+        }
+
+        [Fact]
+        public void ConnectionSetsCaptionProcessInfoAndEnabledAndReconnects()
+        {
+            var split = _host.Control<AddinExpress.MSO.ADXRibbonSplitButton>("adxRibbonSolterixSplitButton");
+            Host.Until(() => split.Caption == I18n.GetText("Connected"));
+            Host.Until(() => ((SolterixDesktopClient)_host.Client).SolterixDesktopProcessInfo?.ProcessId == _host.Desktop.Pid);
+            Assert.True(_host.Enabled("adxRibbonButtonArchiveMessage"));
+
+            _host.Desktop.Dispose();
+            Host.Until(() => split.Caption == I18n.GetText("Disconnected"));
+            Assert.False(_host.Enabled("adxRibbonButtonAddSenderToBlacklist"));
+            Assert.False(_host.Enabled("adxRibbonButtonArchiveFolder"));
+
+            _host.Desktop = new Desktop();
+            Host.Until(() => split.Caption == I18n.GetText("Connected"));
+        }
+
+        [Fact]
+        public void SplitButtonShowsAtTheExplorerOrToggles()
+        {
+            var mark = _host.Desktop.Mark;
+            _host.Click("adxRibbonSolterixSplitButton").Wait();
+            var bounds = _host.Ui(() => _host.Explorer.Bounds);
+            var shown = _host.Desktop.WaitFor("main-window: shown", mark);
+            Assert.Contains($"\"x\":{bounds.X - 7},\"y\":{bounds.Y - 7 + Settings.Instance.OffsetTop}", shown);
+
+            Settings.Instance.SetWindowPosition = false;
+            mark = _host.Desktop.Mark;
+            _host.Click("adxRibbonSolterixSplitButton").Wait();
+            _host.Desktop.WaitFor("main-window: hidden", mark);
+        }
+
+        [Fact]
+        public void SettingsFormLoadsTakesTheDesktopOffsetsAndSaves()
+        {
+            Settings.Instance.OffsetTop = 170;
+            var click = _host.Click("adxRibbonButtonSettings");
+            var form = _host.Form<SettingsForm>();
+            var top = (NumericUpDown)form.Controls.Find("numOffsetTop", true)[0];
+            Assert.Equal(170, _host.Ui(() => top.Value));
+
+            var mark = _host.Desktop.Mark;
+            _host.Ui(() => Host.Call(form, "getOffsetsLinkLabel_LinkClicked", null, null));
+            var position = _host.Desktop.WaitFor("main-window-position: sent", mark);
+            var explorer = _host.Ui(() => _host.Explorer.Bounds);
+            var desktopY = int.Parse(position.Split(new[] { "\"y\":" }, System.StringSplitOptions.None)[1].Split(',')[0]);
+            Host.Until(() => _host.Ui(() => top.Value) == desktopY - explorer.Y);
+
+            _host.Press(form, "okButton");
+            click.Wait();
+            Assert.Equal(desktopY - explorer.Y, Settings.Instance.OffsetTop);
+            Assert.Contains($"\"OffsetTop\": {desktopY - explorer.Y}", File.ReadAllText(Path.Combine(App.Instance.AppDataPath, "settings.json")));
+        }
+
+        [Fact]
+        public void BlacklistSendsTheUniqueLowerCaseSendersAndClosesWithTheDesktopDialog()
+        {
+            var selection = _host.Select("Inbox", "a", "b", "c");
+            var mark = _host.Desktop.Mark;
+            var click = _host.Click("adxRibbonButtonAddSenderToBlacklist", selection);
+            _host.Desktop.WaitFor("blacklist-dialog: open", mark);
+            Assert.NotNull(_host.Form<SenderBlacklistForm>());
+            Assert.Equal(new[] { "  address: sender1@example.com" }, _host.Desktop.Lines(mark).Where(l => l.StartsWith("  address:")));
+
+            _host.Desktop.Type("close");
+            click.Wait();
+            Assert.Null(SenderBlacklistForm.Instance);
+        }
+
+        [Fact]
+        public void ArchiveMessagesExportsEachMailAsEml()
+        {
+            var selection = _host.Select("Inbox", "a", "c");
+            var mark = _host.Desktop.Mark;
+            var click = _host.Click("adxRibbonButtonArchiveMessage", selection);
+            _host.Desktop.WaitFor("archiving-dialog: open", mark);
+            Assert.Equal(2, _host.Desktop.Lines(mark).Count(l => l.StartsWith("  mail:")));
+
+            _host.Desktop.Type("start");
+            Assert.Equal("archiving: finished, canceled: false", _host.Desktop.WaitFor("archiving: finished", mark));
+            var archived = _host.Desktop.Lines(mark).Where(l => l.StartsWith("archived:")).Select(l => l.Split(new[] { ' ' }, 3)[2]).ToList();
+            Assert.Equal(2, archived.Count);
+            Assert.All(archived, file => Assert.Contains("Subject: ", File.ReadAllText(file)));
+            Assert.Empty(Directory.GetFiles(Path.Combine(Path.GetTempPath(), "SOLTERIX Outlook Addin"), "*.msg"));
+
+            _host.Desktop.Type("close");
+            click.Wait();
+        }
+
+        [Fact]
+        public void ArchiveFolderWithSubFoldersSendsAllTheirMails()
+        {
+            var mark = _host.Desktop.Mark;
+            var click = _host.Click("adxRibbonButtonArchiveFolder", _host.Folder("Inbox"));
+            _host.Press(_host.Form<MessageBoxForm>(), "buttonAccept");
+            _host.Desktop.WaitFor("archiving-dialog: open", mark);
+            Assert.Equal(4, _host.Desktop.Lines(mark).Count(l => l.StartsWith("  mail:")));
+
+            _host.Desktop.Type("close");
+            click.Wait();
+        }
+
+        [Fact]
+        public void HandlerFailureIsLoggedAndShown()
+        {
+            var client = Host.Field("_solterixDesktopClient").GetValue(_host.Module);
+            Host.Field("_solterixDesktopClient").SetValue(_host.Module, null);
+            try
+            {
+                var click = _host.Click("adxRibbonButtonArchiveMessage");
+                var box = _host.Form<MessageBoxForm>();
+                Assert.Contains("Object reference", _host.Ui(() => box.Controls.Find("labelMessage", true)[0].Text));
+                _host.Press(box, "buttonAccept");
+                click.Wait();
+                Assert.Contains("Error while handling archive message menu", _host.Log());
+            }
+            finally
+            {
+                Host.Field("_solterixDesktopClient").SetValue(_host.Module, client);
+            }
+        }
+    }
+}
