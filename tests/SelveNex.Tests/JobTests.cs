@@ -133,6 +133,23 @@ namespace SelveNex.Tests
         }
 
         [Fact]
+        public void StopEndsArchivingAfterTheCurrentMailAsCanceled()
+        {
+            var selection = _host.Select("Bulk", Enumerable.Range(0, 20).Select(i => "bulk" + i).ToArray());
+            var mark = _host.Desktop.Mark;
+            var click = _host.Click("adxRibbonButtonArchiveMessage", selection);
+            _host.Desktop.WaitFor("archiving-dialog: open", mark);
+            _host.Desktop.Type("start");
+            _host.Desktop.WaitFor("archived:", mark);
+            _host.Desktop.Type("stop");
+            Assert.Equal("archiving: finished, canceled: true", _host.Desktop.WaitFor("archiving: finished", mark));
+            Assert.InRange(_host.Desktop.Lines(mark).Count(l => l.StartsWith("archived:")), 1, 19);
+
+            _host.Desktop.Type("close");
+            click.Wait();
+        }
+
+        [Fact]
         public void HandlerFailureIsLoggedAndShown()
         {
             var client = Host.Field("_solterixDesktopClient").GetValue(_host.Module);
