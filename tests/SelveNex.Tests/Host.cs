@@ -32,9 +32,12 @@ namespace SelveNex.Tests
         public Form Explorer;
         public Desktop Desktop;
         private readonly Thread _ui;
+        private readonly Process _windowManager;
 
         public Host()
         {
+            // Windows activates the explorer that Outlook shows; under Xvfb a window manager does.
+            _windowManager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false });
             Run("sh", $"\"{Repo}/stubs/solterix-desktop/install.sh\"");
             WriteMail("Inbox", "a", "Sender1@Example.com");
             WriteMail("Inbox", "b", "sender1@example.com");
@@ -159,6 +162,7 @@ namespace SelveNex.Tests
         public void Dispose()
         {
             Desktop.Dispose();
+            _windowManager.Kill();
         }
     }
 

@@ -150,6 +150,21 @@ namespace SelveNex.Tests
         }
 
         [Fact]
+        public void FollowingOutlookMovesOrHidesTheDesktopWindow()
+        {
+            Settings.Instance.FollowOutlookPosition = true;
+            var mark = _host.Desktop.Mark;
+            _host.Ui(() => _host.Explorer.Left += 40);
+            var moved = _host.Desktop.WaitFor("main-window:", mark);
+            Assert.Contains($"\"x\":{_host.Ui(() => _host.Explorer.Left) - 7}", moved);
+
+            mark = _host.Desktop.Mark;
+            _host.Ui(() => _host.Explorer.WindowState = FormWindowState.Minimized);
+            _host.Desktop.WaitFor("main-window: hidden", mark);
+            _host.Ui(() => _host.Explorer.WindowState = FormWindowState.Normal);
+        }
+
+        [Fact]
         public void HandlerFailureIsLoggedAndShown()
         {
             var client = Host.Field("_solterixDesktopClient").GetValue(_host.Module);
