@@ -134,23 +134,27 @@ namespace AddinExpress.MSO
                 var panel = explorer.Window.RibbonTab(string.IsNullOrEmpty(tab.IdMso) ? tab.Id : tab.IdMso, tab.Caption);
                 foreach (var group in tab.Controls)
                 {
-                    var strip = new ToolStrip { Dock = DockStyle.None, Location = new Point(3, 18), GripStyle = ToolStripGripStyle.Hidden };
+                    // A fixed height: Mono's tool strip does not grow for images above the text.
+                    var strip = new ToolStrip { Dock = DockStyle.None, Location = new Point(3, 18), GripStyle = ToolStripGripStyle.Hidden, AutoSize = false };
                     var box = new GroupBox { Text = group.Caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
                     box.Controls.Add(strip);
                     panel.Controls.Add(box);
-                    foreach (var control in group.Controls)
+                    strip.Items.AddRange(group.Controls.Select(c => Item(module, c, explorer, true)).ToArray());
+                    void Refresh()
                     {
-                        var item = Item(module, control, explorer, true);
-                        strip.Items.Add(item);
-                        Update(module, item, control);
+                        foreach (ToolStripItem item in strip.Items)
+                            Update(module, item, (ADXRibbonControl)item.Tag);
+                        strip.Size = new Size(strip.Items.Cast<ToolStripItem>().Sum(i => i.GetPreferredSize(Size.Empty).Width) + 6, 60);
+                    }
+                    Refresh();
+                    foreach (var control in group.Controls)
                         control.Changed += () =>
                         {
                             if (strip.InvokeRequired)
-                                strip.BeginInvoke(new Action(() => Update(module, item, control)));
+                                strip.BeginInvoke(new Action(Refresh));
                             else
-                                Update(module, item, control);
+                                Refresh();
                         };
-                    }
                 }
             }
             explorer.Window.ContextMenuOpening += (name, context, items) =>

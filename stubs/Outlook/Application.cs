@@ -32,7 +32,7 @@ namespace Microsoft.Office.Interop.Outlook
         {
             var path = Path.GetFullPath(emlFolder).TrimEnd(Path.DirectorySeparatorChar);
             Load(Session.Folders.Add(Path.GetFileName(path)), path);
-            _explorer = new Explorer(Session.Folders[1]);
+            _explorer = new Explorer(Session.Folders);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         public NameSpace GetNamespace(string Type) => Session;
 
-        public Explorer ActiveExplorer() => _explorer.Window.IsDisposed ? null : _explorer;
+        public Explorer ActiveExplorer() => _explorer.Closed ? null : _explorer;
 
         event Action ApplicationEvents_11_Event.Quit { add => _quit += value; remove => _quit -= value; }
 
@@ -78,8 +78,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         public void Quit()
         {
-            if (!_explorer.Window.IsDisposed)
-                _explorer.Window.Close();
+            _explorer.CloseWindow();
             _quit?.Invoke();
         }
     }

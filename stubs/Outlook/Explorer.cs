@@ -18,15 +18,22 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class Explorer : _Explorer
     {
+        private readonly Folders _stores;
         private MAPIFolder _currentFolder;
+        private ExplorerWindow _window;
 
-        internal Explorer(MAPIFolder folder)
+        internal Explorer(Folders stores)
         {
-            Window = new ExplorerWindow(this, folder);
-            CurrentFolder = folder;
+            _stores = stores;
+            _currentFolder = stores[1];
         }
 
-        internal ExplorerWindow Window { get; }
+        /// <summary>
+        /// The window, made when first needed, so that the mailbox works without a display.
+        /// </summary>
+        internal ExplorerWindow Window => _window ?? (_window = new ExplorerWindow(this, _stores));
+
+        internal bool Closed { get; private set; }
 
         public MAPIFolder CurrentFolder
         {
@@ -34,11 +41,11 @@ namespace Microsoft.Office.Interop.Outlook
             set
             {
                 _currentFolder = value;
-                Window.ShowFolder(value);
+                _window?.ShowFolder(value);
             }
         }
 
-        public Selection Selection => new Selection(Window.SelectedMails);
+        public Selection Selection => new Selection(_window?.SelectedMails ?? new List<MailItem>());
 
         public string Caption => $"{CurrentFolder.Name} - Outlook";
 
@@ -46,7 +53,20 @@ namespace Microsoft.Office.Interop.Outlook
         public event Action Close;
 
         internal void OnActivate() => Activate?.Invoke();
-        internal void OnClose() => Close?.Invoke();
+
+        internal void OnClose()
+        {
+            Closed = true;
+            Close?.Invoke();
+        }
+
+        internal void CloseWindow()
+        {
+            if (_window != null && _window.Visible)
+                _window.Close();
+            else if (!Closed)
+                OnClose();
+        }
     }
 
     public class Selection : IEnumerable
@@ -73,7 +93,7 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly TreeView _folders = new TreeView { Dock = DockStyle.Left, Width = 220, HideSelection = false };
         private readonly ListView _mails = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
 
-        internal ExplorerWindow(Explorer explorer, MAPIFolder store)
+        internal ExplorerWindow(Explorer explorer, Folders stores)
         {
             _explorer = explorer;
             Size = new Size(1000, 650);
@@ -81,17 +101,19 @@ namespace Microsoft.Office.Interop.Outlook
             RibbonTab("TabMail", "Home");
             foreach (var column in new[] { "Subject", "From", "Received", "Size" })
                 _mails.Columns.Add(column, column == "Subject" ? 320 : 140);
-            AddFolders(store, _folders.Nodes);
+            foreach (MAPIFolder store in stores)
+                AddFolders(store, _folders.Nodes);
             _folders.ExpandAll();
+            ShowFolder(explorer.CurrentFolder);
 
             _folders.AfterSelect += (s, e) => _explorer.CurrentFolder = (MAPIFolder)e.Node.Tag;
             _mails.SelectedIndexChanged += (s, e) => SelectedMails = _mails.SelectedItems.Cast<ListViewItem>().Select(i => (MailItem)i.Tag).ToList();
-            _folders.ContextMenuStrip = ContextMenu(() =>
+            _folders.ContextMenuStrip = MenuFor(() =>
             {
                 var node = _folders.GetNodeAt(_folders.PointToClient(Cursor.Position));
                 return node == null ? default : ("Outlook.Explorer.ContextMenuFolder", node.Tag);
             });
-            _mails.ContextMenuStrip = ContextMenu(() =>
+            _mails.ContextMenuStrip = MenuFor(() =>
             {
                 var selection = _explorer.Selection;
                 return selection.Count == 0 ? default : (selection.Count == 1 ? "Outlook.Explorer.ContextMenuMailItem" : "Outlook.Explorer.ContextMenuMultipleItems", selection);
@@ -139,7 +161,7 @@ namespace Microsoft.Office.Interop.Outlook
                 AddFolders(child, node.Nodes);
         }
 
-        private ContextMenuStrip ContextMenu(Func<(string Name, object Context)> target)
+        private ContextMenuStrip MenuFor(Func<(string Name, object Context)> target)
         {
             var menu = new ContextMenuStrip();
             menu.Opening += (s, e) =>

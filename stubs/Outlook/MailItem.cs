@@ -35,10 +35,12 @@ namespace Microsoft.Office.Interop.Outlook
         {
             _file = file;
             _folder = folder;
-            var message = MimeMessage.Load(file);
-            Subject = message.Subject ?? "";
-            SenderEmailAddress = (message.From.Mailboxes.FirstOrDefault() ?? message.Sender)?.Address;
-            CreationTime = message.Date == DateTimeOffset.MinValue ? File.GetLastWriteTime(file) : message.Date.LocalDateTime;
+            using (var message = MimeMessage.Load(file))
+            {
+                Subject = message.Subject ?? "";
+                SenderEmailAddress = (message.From.Mailboxes.FirstOrDefault() ?? message.Sender)?.Address;
+                CreationTime = message.Date == DateTimeOffset.MinValue ? File.GetLastWriteTime(file) : message.Date.LocalDateTime;
+            }
             Size = (int)new FileInfo(file).Length;
         }
 

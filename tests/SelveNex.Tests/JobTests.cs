@@ -1,4 +1,5 @@
 // One short test a job of the add-in (shared/DESIGN.md, "Its jobs"), through the module as the start loads it.
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -162,6 +163,21 @@ namespace SelveNex.Tests
             _host.Ui(() => _host.Explorer.WindowState = FormWindowState.Minimized);
             _host.Desktop.WaitFor("main-window: hidden", mark);
             _host.Ui(() => _host.Explorer.WindowState = FormWindowState.Normal);
+        }
+
+        [Fact]
+        public void ExplorerBoundsGrowByTheFrameAndShrinkByTheFourOffsets()
+        {
+            Settings.Instance.OffsetLeft = 10; Settings.Instance.OffsetRight = 20; Settings.Instance.OffsetTop = 30; Settings.Instance.OffsetBottom = 40;
+            try
+            {
+                var b = _host.Ui(() => _host.Explorer.Bounds);
+                Assert.Equal(new Rectangle(b.X - 7 + 10, b.Y - 7 + 30, b.Width + 14 - 30, b.Height + 14 - 70), _host.Ui(() => (Rectangle)Host.Call(_host.Module, "CalculateActiveExplorerWindowPosition")));
+            }
+            finally
+            {
+                Settings.Instance.OffsetLeft = Settings.Instance.OffsetRight = Settings.Instance.OffsetBottom = 0; Settings.Instance.OffsetTop = 170;
+            }
         }
 
         [Fact]
