@@ -64,6 +64,33 @@ namespace SelveNex.Tests
         }
 
         [Fact]
+        public void SplitButtonWhenNotConnectedReportsAMissingDesktopOrStartsIt()
+        {
+            var client = (SolterixDesktopClient)_host.Client;
+            var pid = _host.Desktop.Pid;
+            _host.Desktop.Dispose();
+            Host.Until(() => !_host.Client.IsConnected);
+            var dataHome = System.Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N")));
+            var click = _host.Click("adxRibbonSolterixSplitButton");
+            var box = _host.Form<MessageBoxForm>();
+            Assert.Equal(I18n.GetText("SOLTERIXDesktopNotFoundPleaseMakeSureSOLTERIXDesktopIsInstalled"), _host.Ui(() => box.Controls.Find("labelMessage", true)[0].Text));
+            _host.Press(box, "buttonAccept");
+            click.Wait();
+            System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+
+            click = _host.Click("adxRibbonSolterixSplitButton");
+            _host.Press(_host.Form<MessageBoxForm>(), "buttonAccept");
+            Assert.NotNull(_host.Form<StartSolterixDesktopForm>());
+            click.Wait();
+            Assert.True(client.IsConnected);
+            Host.Until(() => client.SolterixDesktopProcessInfo.ProcessId != pid);
+            System.Diagnostics.Process.GetProcessById(client.SolterixDesktopProcessInfo.ProcessId).Kill();
+            _host.Desktop = new Desktop();
+            Host.Until(() => _host.Client.IsConnected);
+        }
+
+        [Fact]
         public void SettingsFormLoadsTakesTheDesktopOffsetsAndSaves()
         {
             Settings.Instance.OffsetTop = 170;
