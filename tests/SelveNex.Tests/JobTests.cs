@@ -32,14 +32,18 @@ namespace SelveNex.Tests
         }
 
         [Fact]
-        public void ConnectionSetsCaptionProcessInfoAndEnabledAndReconnects()
+        public void ConnectionSetsCaptionProcessInfoAndEnabledClosesDialogsAndReconnects()
         {
             var split = _host.Control<AddinExpress.MSO.ADXRibbonSplitButton>("adxRibbonSolterixSplitButton");
             Host.Until(() => split.Caption == I18n.GetText("Connected"));
             Host.Until(() => ((SolterixDesktopClient)_host.Client).SolterixDesktopProcessInfo?.ProcessId == _host.Desktop.Pid);
             Assert.True(_host.Enabled("adxRibbonButtonArchiveMessage"));
+            var mark = _host.Desktop.Mark;
+            var click = _host.Click("adxRibbonButtonAddSenderToBlacklist", _host.Select("Inbox", "a"));
+            _host.Desktop.WaitFor("blacklist-dialog: open", mark);
 
             _host.Desktop.Dispose();
+            Host.Done(click);
             Host.Until(() => split.Caption == I18n.GetText("Disconnected"));
             Assert.False(_host.Enabled("adxRibbonButtonAddSenderToBlacklist"));
             Assert.False(_host.Enabled("adxRibbonButtonArchiveFolder"));
@@ -52,14 +56,14 @@ namespace SelveNex.Tests
         public void SplitButtonShowsAtTheExplorerOrToggles()
         {
             var mark = _host.Desktop.Mark;
-            _host.Click("adxRibbonSolterixSplitButton").Wait();
+            Host.Done(_host.Click("adxRibbonSolterixSplitButton"));
             var bounds = _host.Ui(() => _host.Explorer.Bounds);
             var shown = _host.Desktop.WaitFor("main-window: shown", mark);
             Assert.Contains($"\"x\":{bounds.X - 7},\"y\":{bounds.Y - 7 + Settings.Instance.OffsetTop}", shown);
 
             Settings.Instance.SetWindowPosition = false;
             mark = _host.Desktop.Mark;
-            _host.Click("adxRibbonSolterixSplitButton").Wait();
+            Host.Done(_host.Click("adxRibbonSolterixSplitButton"));
             _host.Desktop.WaitFor("main-window: hidden", mark);
         }
 
@@ -76,13 +80,13 @@ namespace SelveNex.Tests
             var box = _host.Form<MessageBoxForm>();
             Assert.Equal(I18n.GetText("SOLTERIXDesktopNotFoundPleaseMakeSureSOLTERIXDesktopIsInstalled"), _host.Ui(() => box.Controls.Find("labelMessage", true)[0].Text));
             _host.Press(box, "buttonAccept");
-            click.Wait();
+            Host.Done(click);
             System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
 
             click = _host.Click("adxRibbonSolterixSplitButton");
             _host.Press(_host.Form<MessageBoxForm>(), "buttonAccept");
             Assert.NotNull(_host.Form<StartSolterixDesktopForm>());
-            click.Wait();
+            Host.Done(click);
             Assert.True(client.IsConnected);
             Host.Until(() => client.SolterixDesktopProcessInfo.ProcessId != pid);
             System.Diagnostics.Process.GetProcessById(client.SolterixDesktopProcessInfo.ProcessId).Kill();
@@ -107,7 +111,7 @@ namespace SelveNex.Tests
             Host.Until(() => _host.Ui(() => top.Value) == desktopY - explorer.Y);
 
             _host.Press(form, "okButton");
-            click.Wait();
+            Host.Done(click);
             Assert.Equal(desktopY - explorer.Y, Settings.Instance.OffsetTop);
             Assert.Contains($"\"OffsetTop\": {desktopY - explorer.Y}", File.ReadAllText(Path.Combine(App.Instance.AppDataPath, "settings.json")));
         }
@@ -123,7 +127,7 @@ namespace SelveNex.Tests
             Assert.Equal(new[] { "  address: sender1@example.com" }, _host.Desktop.Lines(mark).Where(l => l.StartsWith("  address:")));
 
             _host.Desktop.Type("close");
-            click.Wait();
+            Host.Done(click);
             Assert.Null(SenderBlacklistForm.Instance);
         }
 
@@ -144,7 +148,7 @@ namespace SelveNex.Tests
             Assert.Empty(Directory.GetFiles(Path.Combine(Path.GetTempPath(), "SOLTERIX Outlook Addin"), "*.msg"));
 
             _host.Desktop.Type("close");
-            click.Wait();
+            Host.Done(click);
         }
 
         [Fact]
@@ -157,7 +161,7 @@ namespace SelveNex.Tests
             Assert.Equal(4, _host.Desktop.Lines(mark).Count(l => l.StartsWith("  mail:")));
 
             _host.Desktop.Type("close");
-            click.Wait();
+            Host.Done(click);
         }
 
         [Fact]
@@ -174,7 +178,7 @@ namespace SelveNex.Tests
             Assert.InRange(_host.Desktop.Lines(mark).Count(l => l.StartsWith("archived:")), 1, 19);
 
             _host.Desktop.Type("close");
-            click.Wait();
+            Host.Done(click);
         }
 
         [Fact]
@@ -218,7 +222,7 @@ namespace SelveNex.Tests
                 var box = _host.Form<MessageBoxForm>();
                 Assert.Contains("Object reference", _host.Ui(() => box.Controls.Find("labelMessage", true)[0].Text));
                 _host.Press(box, "buttonAccept");
-                click.Wait();
+                Host.Done(click);
                 Assert.Contains("Error while handling archive message menu", _host.Log());
             }
             finally
