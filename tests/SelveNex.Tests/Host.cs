@@ -39,9 +39,10 @@ namespace SelveNex.Tests
             // Windows activates the explorer that Outlook shows; under Xvfb a window manager does.
             _windowManager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false });
             Run("sh", $"\"{Repo}/stubs/solterix-desktop/install.sh\"");
-            WriteMail("Inbox", "a", "Sender1@Example.com");
-            WriteMail("Inbox", "b", "sender1@example.com");
+            WriteMail("Inbox", "a", "Zed@Example.com");
+            WriteMail("Inbox", "b", "zed@example.com");
             WriteMail("Inbox", "c", "postmaster");
+            WriteMail("Inbox", "e", "alpha@example.com");
             WriteMail(Path.Combine("Inbox", "Projects"), "d", "other@example.com");
             for (int i = 0; i < 20; i++) { WriteMail("Bulk", "bulk" + i, "bulk@example.com"); }
             Desktop = new Desktop();

@@ -117,14 +117,14 @@ namespace SelveNex.Tests
         }
 
         [Fact]
-        public void BlacklistSendsTheUniqueLowerCaseSendersAndClosesWithTheDesktopDialog()
+        public void BlacklistSendsTheSortedUniqueLowerCaseSendersAndClosesWithTheDesktopDialog()
         {
-            var selection = _host.Select("Inbox", "a", "b", "c");
+            var selection = _host.Select("Inbox", "a", "b", "c", "e");
             var mark = _host.Desktop.Mark;
             var click = _host.Click("adxRibbonButtonAddSenderToBlacklist", selection);
             _host.Desktop.WaitFor("blacklist-dialog: open", mark);
             Assert.NotNull(_host.Form<SenderBlacklistForm>());
-            Assert.Equal(new[] { "  address: sender1@example.com" }, _host.Desktop.Lines(mark).Where(l => l.StartsWith("  address:")));
+            Assert.Equal(new[] { "  address: alpha@example.com", "  address: zed@example.com" }, _host.Desktop.Lines(mark).Where(l => l.StartsWith("  address:")));
 
             _host.Desktop.Type("close");
             Host.Done(click);
@@ -158,7 +158,7 @@ namespace SelveNex.Tests
             var click = _host.Click("adxRibbonButtonArchiveFolder", _host.Folder("Inbox"));
             _host.Press(_host.Form<MessageBoxForm>(), "buttonAccept");
             _host.Desktop.WaitFor("archiving-dialog: open", mark);
-            Assert.Equal(4, _host.Desktop.Lines(mark).Count(l => l.StartsWith("  mail:")));
+            Assert.Equal(5, _host.Desktop.Lines(mark).Count(l => l.StartsWith("  mail:")));
 
             _host.Desktop.Type("close");
             Host.Done(click);
