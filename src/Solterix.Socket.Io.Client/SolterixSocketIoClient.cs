@@ -46,14 +46,25 @@ namespace Solterix.Socket.Io.Client
         /// </summary>
         public async Task ConnectAsync()
         {
-            while (true)
+            if (AutoReconnectOnFirstConnect)
+            {
+                await RetryConnectAsync();
+            }
+            else if (!await TryConnectAsync())
+            {
+                throw new InvalidOperationException("No connection options.");
+            }
+        }
+
+        private async Task RetryConnectAsync()
+        {
+            while (!IsConnected)
             {
                 try
                 {
                     if (await TryConnectAsync()) { return; }
-                    if (!AutoReconnectOnFirstConnect) { throw new InvalidOperationException("No connection options."); }
                 }
-                catch when (AutoReconnectOnFirstConnect)
+                catch
                 {
                 }
 
@@ -84,7 +95,6 @@ namespace Solterix.Socket.Io.Client
             socket.OnConnected += (s, e) => connected.TrySetResult(true);
             socket.OnError += (s, e) => connected.TrySetException(new Exception(e));
             socket.OnDisconnected += (s, reason) => HandleDisconnected(socket, reason);
-
             socket.OnReconnectFailed += (s, e) => connected.TrySetResult(false);
 
             _pending = socket;
@@ -108,20 +118,7 @@ namespace Solterix.Socket.Io.Client
 
             if (AutoReconnect)
             {
-                Task.Run(async () =>
-                {
-                    while (!IsConnected)
-                    {
-                        try
-                        {
-                            if (await TryConnectAsync()) { return; }
-                        }
-                        catch
-                        {
-                        }
-                        await Task.Delay(ReconnectDelay);
-                    }
-                });
+                Task.Run(RetryConnectAsync);
             }
         }
 
