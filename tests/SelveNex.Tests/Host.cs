@@ -171,6 +171,8 @@ namespace SelveNex.Tests
 
         public void Dispose()
         {
+            // A failed test can leave a dialog open, and its modal loop would keep the runner from ending.
+            Ui(() => Application.OpenForms.Cast<Form>().Where(form => form != Explorer).ToList().ForEach(form => form.Close()));
             Desktop.Dispose();
             _windowManager.Kill();
         }

@@ -1,8 +1,10 @@
 // One short test a job of the add-in (shared/DESIGN.md, "Its jobs"), through the module as the start loads it.
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
 using SelveNex.Forms;
 using SelveNex.SolterixDesktop;
 using Xunit;
@@ -29,6 +31,7 @@ namespace SelveNex.Tests
             Assert.Contains("Unhandled exception: The licence is not valid", log);
             Assert.Equal(I18n.GetText("Settings"), _host.Control<AddinExpress.MSO.ADXRibbonButton>("adxRibbonButtonSettings").Caption);
             Assert.NotNull(_host.Control<AddinExpress.MSO.ADXRibbonButton>("adxRibbonButtonArchiveFolder").Glyph);
+            Assert.Equal("Version: 3.0.58.25981", _host.Control<AddinExpress.MSO.ADXRibbonSplitButton>("adxRibbonSolterixSplitButton").SuperTip);
         }
 
         [Fact]
@@ -98,22 +101,43 @@ namespace SelveNex.Tests
         public void SettingsFormLoadsTakesTheDesktopOffsetsAndSaves()
         {
             Settings.Instance.OffsetTop = 170;
-            var click = _host.Click("adxRibbonButtonSettings");
-            var form = _host.Form<SettingsForm>();
-            var top = (NumericUpDown)form.Controls.Find("numOffsetTop", true)[0];
-            Assert.Equal(170, _host.Ui(() => top.Value));
+            var location = _host.Ui(() => _host.Explorer.Location);
+            _host.Ui(() => _host.Explorer.Location = new Point(61, 37));
+            try
+            {
+                var click = _host.Click("adxRibbonButtonSettings");
+                var form = _host.Form<SettingsForm>();
+                NumericUpDown Offset(string edge) => (NumericUpDown)form.Controls.Find("numOffset" + edge, true)[0];
+                Assert.Equal(170, _host.Ui(() => Offset("Top").Value));
 
-            var mark = _host.Desktop.Mark;
-            _host.Ui(() => Host.Call(form, "getOffsetsLinkLabel_LinkClicked", null, null));
-            var position = _host.Desktop.WaitFor("main-window-position: sent", mark);
-            var explorer = _host.Ui(() => _host.Explorer.Bounds);
-            var desktopY = int.Parse(position.Split(new[] { "\"y\":" }, System.StringSplitOptions.None)[1].Split(',')[0]);
-            Host.Until(() => _host.Ui(() => top.Value) == desktopY - explorer.Y);
+                var mark = _host.Desktop.Mark;
+                _host.Ui(() => Host.Call(form, "getOffsetsLinkLabel_LinkClicked", null, null));
+                var desktop = JObject.Parse(_host.Desktop.WaitFor("main-window-position: sent", mark).Substring("main-window-position: sent ".Length));
+                var explorer = _host.Ui(() => _host.Explorer.Bounds);
+                Assert.NotEqual(explorer.X, explorer.Y);
+                var expected = new Dictionary<string, int>
+                {
+                    ["Top"] = (int)desktop["y"] - explorer.Y,
+                    ["Left"] = (int)desktop["x"] - explorer.X,
+                    ["Bottom"] = explorer.Bottom - ((int)desktop["y"] + (int)desktop["height"]),
+                    ["Right"] = explorer.Right - ((int)desktop["x"] + (int)desktop["width"]),
+                };
+                Host.Until(() => expected.All(offset => _host.Ui(() => Offset(offset.Key).Value) == offset.Value));
 
-            _host.Press(form, "okButton");
-            Host.Done(click);
-            Assert.Equal(desktopY - explorer.Y, Settings.Instance.OffsetTop);
-            Assert.Contains($"\"OffsetTop\": {desktopY - explorer.Y}", File.ReadAllText(Path.Combine(App.Instance.AppDataPath, "settings.json")));
+                _host.Press(form, "okButton");
+                Host.Done(click);
+                var saved = JObject.Parse(File.ReadAllText(Path.Combine(App.Instance.AppDataPath, "settings.json")));
+                foreach (var offset in expected)
+                {
+                    Assert.Equal(offset.Value, typeof(Settings).GetProperty("Offset" + offset.Key).GetValue(Settings.Instance));
+                    Assert.Equal(offset.Value, (int)saved["Offset" + offset.Key]);
+                }
+            }
+            finally
+            {
+                Settings.Instance.OffsetLeft = Settings.Instance.OffsetRight = Settings.Instance.OffsetBottom = 0; Settings.Instance.OffsetTop = 170;
+                _host.Ui(() => _host.Explorer.Location = location);
+            }
         }
 
         [Fact]
