@@ -142,6 +142,11 @@ namespace SelveNex
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                // The app outlives the pane, so a disposed pane no longer listens for the session.
+                App.Instance.ClientSessionInitialized -= HandleClientSessionInitialized;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

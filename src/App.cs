@@ -185,10 +185,12 @@ namespace SelveNex
             var assembly = typeof(App).Assembly;
             var resource = typeof(App).Namespace + ".Images." + name + ".png";
             // The resource name is "<namespace>.Images.<name>.png", e.g.
-            // "SelveNex.Images.archive_16.png"; an unknown name gives a null stream.
+            // "SelveNex.Images.archive_16.png"; an unknown name gives a null stream. The image is
+            // copied, because an image read from a stream needs that stream open while it is used.
             using (var stream = assembly.GetManifestResourceStream(resource))
+            using (var image = Image.FromStream(stream))
             {
-                return Image.FromStream(stream);
+                return new Bitmap(image);
             }
         }
 

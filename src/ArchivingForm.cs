@@ -354,10 +354,11 @@ namespace SelveNex
                                 switch (importer.State)
                                 {
                                     case ArchiveState.OK:
-                                        SetItemOK(item, importer.ResultMessage);
                                         // Only an OK result triggers the follow-up action. Mails
                                         // with a warning or error stay where they are, unflagged.
+                                        // A failed action makes the row an error instead.
                                         DoActionAfterArchiving(mail);
+                                        SetItemOK(item, importer.ResultMessage);
                                         break;
                                     case ArchiveState.Warning:
                                         SetItemWarning(item, importer.ResultMessage);
@@ -523,7 +524,7 @@ namespace SelveNex
         {
             if (barCheckItemMoveToFolder.Checked)
             {
-                if (MessageBoxForm.Confirm(I18n.GetTextFormat("AfterArchivingItemsTheyWillBeMovedToTheFollowingFolderDoYouWantToContinue", new object[] { currentFolder.FolderPath }), false, out _, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow()) != DialogResult.Yes)
+                if (MessageBoxForm.Confirm(I18n.GetTextFormat("AfterArchivingItemsTheyWillBeMovedToTheFollowingFolderDoYouWantToContinue", new object[] { targetFolderAfterArchiving?.FolderPath }), false, out _, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow()) != DialogResult.Yes)
                 {
                     return;
                 }
@@ -597,6 +598,7 @@ namespace SelveNex
                         if (targetFolderAfterArchiving != null)
                         {
                             Marshal.ReleaseComObject(targetFolderAfterArchiving);
+                            targetFolderAfterArchiving = null;
                         }
 
                         var nameSpace = outlookApp.GetNamespace("MAPI");
@@ -631,6 +633,7 @@ namespace SelveNex
                 if (targetFolderAfterArchiving != null)
                 {
                     Marshal.ReleaseComObject(targetFolderAfterArchiving);
+                    targetFolderAfterArchiving = null;
                 }
             }
         }

@@ -64,7 +64,7 @@ namespace SelveNex {
             if (App.Instance.GroupPolicy.SpamfinderFilterListsRules.DisableABL) {
                 cbBlacklistDomains.Checked = true;
                 cbBlacklistDomains.Enabled = false;
-            } else if (App.Instance.GroupPolicy.SpamfinderFilterListsRules.DisableABL) {
+            } else if (App.Instance.GroupPolicy.SpamfinderFilterListsRules.DisableDBL) {
                 cbBlacklistDomains.Checked = false;
                 cbBlacklistDomains.Enabled = false;
             }
@@ -148,10 +148,14 @@ namespace SelveNex {
         private async void btnOK_Click(object sender, EventArgs e) {
             if (checkedListBoxControl.CheckedItems.Count > 0) {
                 if (MessageBoxForm.Confirm(I18n.GetText("DoYouWantToAddTheSelectedEntriesToYourBlacklist"), false, out _, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow()) == DialogResult.Yes) {
-                    await AddEntriesToBlacklist();
+                    try {
+                        await AddEntriesToBlacklist();
 
-                    DialogResult = DialogResult.OK;
-                    Close();
+                        DialogResult = DialogResult.OK;
+                        Close();
+                    } catch (Exception ex) {
+                        MessageBoxForm.ShowError(ex.Message, AddinModule.CurrentInstance.GetActiveOutlookExplorerWindow());
+                    }
                 }
             } else {
                 DialogResult = DialogResult.OK;
@@ -162,10 +166,12 @@ namespace SelveNex {
         /// <summary>
         /// Each checked entry is sent as its own awaited request, in list order. If one request
         /// throws, the entries sent before it remain on the appliance. The checkbox decides per
-        /// entry whether a domain or an address entry is built.
+        /// entry whether a domain or an address entry is built. The dialog takes no input until the
+        /// requests are done.
         /// </summary>
         private async Task AddEntriesToBlacklist() {
             UseWaitCursor = true;
+            Enabled = false;
             try {
                 foreach (ListBoxItem item in checkedListBoxControl.CheckedItems) {
                     if (cbBlacklistDomains.Checked) {
@@ -189,8 +195,9 @@ namespace SelveNex {
                     }
                 }
             } finally {
-                // The wait cursor is cleared even when a request throws.
+                // The wait cursor is cleared and the dialog enabled again even when a request throws.
                 UseWaitCursor = false;
+                Enabled = true;
             }
         }
 

@@ -70,7 +70,7 @@ namespace SelveNex
         {
             // The comparison uses CultureInfo equality, so a new CultureInfo("de") also matches
             // the listed "de" entry.
-            if (SupportedCultures.Any(ci => ci == cultureInfo))
+            if (SupportedCultures.Any(ci => ci.Equals(cultureInfo)))
             {
                 CurrentCultureInfo = cultureInfo;
             }

@@ -149,7 +149,6 @@ namespace SelveNex
 				try
 				{
 					folder.Delete();
-					folder.Delete();
 				}
 				catch (Exception e)
 				{

@@ -47,7 +47,14 @@ namespace SelveNex {
         }
 
         private void InitializeFolderTree() {
-            AddSubFoldersToTreeNode(outlookApp.Session.Folders, null);
+            NameSpace session = outlookApp.Session;
+            Folders folders = session.Folders;
+            try {
+                AddSubFoldersToTreeNode(folders, null);
+            } finally {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(folders);
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(session);
+            }
         }
 
         /// <summary>
@@ -100,21 +107,31 @@ namespace SelveNex {
         }
 
         private void PopulateChildNodes(TreeViewEventArgs e) {
+            // A node expanded again before its first load ran has two loads queued; the later one
+            // finds the placeholder gone and leaves the node as it is.
+            if (e.Node.Nodes.Count != 1 || e.Node.Nodes[0].Tag != null) {
+                return;
+            }
             SelectFolderTreeNodeData nodeData = (SelectFolderTreeNodeData)e.Node.Tag!;
 
             NameSpace? nameSpace = outlookApp.GetNamespace("MAPI");
             MAPIFolder? folder = nameSpace.GetFolderFromID(nodeData.EntryID, nodeData.StoreID);
+            Folders? folders = null;
 
             treeView.BeginUpdate();
             try {
                 // The placeholder is taken before real children are appended, so the node removed
                 // is the placeholder and never a folder.
                 TreeNode dummyNode = e.Node.Nodes[0];
-                AddSubFoldersToTreeNode(folder.Folders, e.Node);
+                folders = folder.Folders;
+                AddSubFoldersToTreeNode(folders, e.Node);
                 dummyNode.Remove();
             } finally {
                 treeView.EndUpdate();
 
+                if (folders != null) {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(folders);
+                }
                 if (folder != null) {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(folder);
                 }
@@ -125,9 +142,10 @@ namespace SelveNex {
         }
 
         private void treeView_AfterSelect(object? sender, TreeViewEventArgs e) {
-            SelectFolderTreeNodeData nodeData = (SelectFolderTreeNodeData)e.Node.Tag!;
-            folderEntryID = nodeData.EntryID;
-            storeID = nodeData.StoreID;
+            // The placeholder shown until a node's subfolders load has no Tag and is no folder.
+            SelectFolderTreeNodeData? nodeData = e.Node.Tag as SelectFolderTreeNodeData;
+            folderEntryID = nodeData?.EntryID;
+            storeID = nodeData?.StoreID;
         }
 
         /// <summary>

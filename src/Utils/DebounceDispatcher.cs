@@ -95,14 +95,16 @@ namespace SelveNex.Utils
 
             // figure out how much time is remaining until the current interval passed
             var curTime = DateTime.UtcNow;
-            // When the previous call was under an interval ago, only the remainder is waited; e.g.
-            // interval 800 and 300 ms since the last call gives a 500 ms timer.
+            // Within an interval that an earlier call started, only its remainder is waited; e.g.
+            // interval 800 and 300 ms since that call gives a 500 ms timer. Else this call starts
+            // a new interval.
             if (curTime.Subtract(timerStarted).TotalMilliseconds < interval)
                 interval = interval - (int) curTime.Subtract(timerStarted).TotalMilliseconds;
+            else
+                timerStarted = curTime;
 
-            // timer is recreated for each event and effectively
-            // resets the timeout. Action only fires after timeout has fully
-            // elapsed without other events firing in between
+            // timer is recreated for each event, so the action fires once at the
+            // end of the interval, with the last event's param
             timer = new DispatcherTimer(TimeSpan.FromMilliseconds(interval), priority, (s, e) =>
             {
                 if (timer == null)
@@ -114,9 +116,6 @@ namespace SelveNex.Utils
             }, disp);
 
             timer.Start();
-            // The start time is recorded only after the timer runs, and each call resets it, so
-            // frequent calls keep moving it forward.
-            timerStarted = curTime;
         }
     }
 }

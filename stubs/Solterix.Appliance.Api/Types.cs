@@ -45,5 +45,5 @@ namespace Solterix.Appliance.Api.Types
     public class MailDepotRules { public bool DisableMailDepot { get; set; } }
     public class MailSealerRules { public bool DisableMailSealerLight { get; set; } }
     public class SpamfinderRules { public bool DisableSpamQueue { get; set; } }
-    public class SpamfinderFilterListsRules { public bool DisableABL { get; set; } }
+    public class SpamfinderFilterListsRules { public bool DisableABL { get; set; } public bool DisableDBL { get; set; } }
 }

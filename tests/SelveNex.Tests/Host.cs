@@ -44,6 +44,8 @@ namespace SelveNex.Tests
             WriteMail("Inbox", "c", "postmaster");
             WriteMail("Inbox", "e", "alpha@example.com");
             WriteMail(Path.Combine("Inbox", "Projects"), "d", "other@example.com");
+            WriteMail("Drafts", "f", "me@example.org");
+            WriteMail("Drafts", "g", "me@example.org");
             for (int i = 0; i < 20; i++) { WriteMail("Bulk", "bulk" + i, "bulk@example.com"); }
             Desktop = new Desktop();
 

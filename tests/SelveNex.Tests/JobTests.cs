@@ -173,6 +173,20 @@ namespace SelveNex.Tests
 
             _host.Desktop.Type("close");
             Host.Done(click);
+
+            // A mail deleted in Outlook before the desktop starts fails to export; the desktop still hears the end.
+            selection = _host.Select("Drafts", "f", "g");
+            mark = _host.Desktop.Mark;
+            click = _host.Click("adxRibbonButtonArchiveMessage", selection);
+            _host.Desktop.WaitFor("archiving-dialog: open", mark);
+            _host.Ui(() => ((Microsoft.Office.Interop.Outlook.MailItem)selection[2]).Delete());
+            _host.Desktop.Type("start");
+            Assert.Equal("archiving: finished, canceled: false", _host.Desktop.WaitFor("archiving: finished", mark));
+            Assert.Single(_host.Desktop.Lines(mark), l => l.StartsWith("archived:"));
+            Assert.Contains("Mail archiving failed", _host.Log());
+
+            _host.Desktop.Type("close");
+            Host.Done(click);
         }
 
         [Fact]

@@ -50,6 +50,8 @@ namespace SelveNex.Tests
                 I18n.SetLanguage("xx");
                 Assert.Equal(CultureInfo.InstalledUICulture, I18n.CurrentCultureInfo);
                 Assert.Equal(CultureInfo.InstalledUICulture, Thread.CurrentThread.CurrentUICulture);
+                I18n.SetLanguage(new CultureInfo("de"));
+                Assert.Equal("de", I18n.CurrentCultureInfo.Name);
             }
             finally
             {
@@ -161,7 +163,7 @@ namespace SelveNex.Tests
         }
 
         [Fact]
-        public void ThrottleWaitsOnlyTheRestOfTheIntervalSinceTheLastCall()
+        public void ThrottleWaitsOnlyTheRestOfTheIntervalThatItsFirstCallStarted()
         {
             var throttle = new DebounceDispatcher();
             var timer = typeof(DebounceDispatcher).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -170,6 +172,9 @@ namespace SelveNex.Tests
             Thread.Sleep(2000);
             OnDispatcher(() => throttle.Throttle(10000, p => { }));
             Assert.InRange(((DispatcherTimer)timer.GetValue(throttle)).Interval.TotalMilliseconds, 1, 8000);
+            Thread.Sleep(2000);
+            OnDispatcher(() => throttle.Throttle(10000, p => { }));
+            Assert.InRange(((DispatcherTimer)timer.GetValue(throttle)).Interval.TotalMilliseconds, 1, 6000);
         }
 
         /// <summary>

@@ -9,6 +9,8 @@ using AddinExpress.MSO;
 
 using Microsoft.Office.Interop.Outlook;
 
+using Serilog;
+
 using Solterix.Outlook;
 
 using SelveNex.Forms;
@@ -24,6 +26,8 @@ namespace SelveNex.Services.MailArchiving
     /// </summary>
     public class MailArchivingService : IMailArchivingService
     {
+        private static readonly ILogger _log = App.GetLogger<MailArchivingService>();
+
         private CancellationTokenSource? _cts;
 
         private readonly ISolterixDesktopClient _client;
@@ -61,8 +65,8 @@ namespace SelveNex.Services.MailArchiving
         public void StartArchiving()
         {
             _cts = new CancellationTokenSource();
-            // The task is not awaited; errors inside it end the loop without sending a finished
-            // message.
+            // The task is not awaited; an error inside it is logged and ends the loop, and the
+            // finished message is still sent.
             ArchiveItems(_cts.Token);
         }
 
@@ -78,16 +82,23 @@ namespace SelveNex.Services.MailArchiving
             {
                 // Cancellation is checked after each item, so the current mail always finishes
                 // exporting.
-                foreach (var item in MailItems!)
+                try
                 {
-                    ArchiveMailItem(item);
-
-                    if (cancellationToken.IsCancellationRequested)
+                    foreach (var item in MailItems!)
                     {
-                        break;
+                        ArchiveMailItem(item);
+
+                        if (cancellationToken.IsCancellationRequested)
+                        {
+                            break;
+                        }
                     }
                 }
-                // Sent on both completion and cancel so the desktop program can close its
+                catch (Exception ex)
+                {
+                    _log.Error(ex, "Mail archiving failed: {Message}", ex.Message);
+                }
+                // Sent on completion, cancel and failure so the desktop program can close its
                 // progress.
                 _client.MailExportedFinished(new MailItemExportFinishedEventArgs { Canceled = cancellationToken.IsCancellationRequested });
             });
