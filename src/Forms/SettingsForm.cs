@@ -23,7 +23,7 @@ public partial class SettingsForm : Form
 
         // Subscribed on load so replies to GetMainWindowPosition reach SetCurrentOffsets.
         // FormClosed removes the subscription.
-        _solterixDesktopClient.Subscribe<WindowPosition>(SocketIoListenEventName.MailWindowPosition, SetCurrentOffsets);
+        _solterixDesktopClient.Subscribe<WindowPosition>(SocketIoListenEventName.MainWindowPosition, SetCurrentOffsets);
 
         setWindowsPositionCheckBox.Checked = Settings.Instance.SetWindowPosition;
         followOutlookCheckBox.Checked = Settings.Instance.FollowOutlookPosition;
@@ -40,7 +40,7 @@ public partial class SettingsForm : Form
 
     private void SettingsForm_FormClosed(object sender, FormClosedEventArgs e)
     {
-        _solterixDesktopClient.Unsubscribe(SocketIoListenEventName.MailWindowPosition);
+        _solterixDesktopClient.Unsubscribe(SocketIoListenEventName.MainWindowPosition);
     }
 
     /// <summary>
@@ -91,7 +91,7 @@ public partial class SettingsForm : Form
 
     private void getOffsetsLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        // The answer arrives later through the MailWindowPosition subscription.
+        // The answer arrives later through the MainWindowPosition subscription.
         _solterixDesktopClient.GetMainWindowPosition();
     }
 }

@@ -31,7 +31,7 @@ namespace SelveNex.SolterixDesktop
     {
         public static string ProcessInfo { get; } = "process-info";
 
-        public static string MailWindowPosition { get; } = "main-window-position";
+        public static string MainWindowPosition { get; } = "main-window-position";
 
         public static string AddressBlacklistDialogClosed { get; } = "address-blacklist-dialog-closed";
 
