@@ -262,8 +262,8 @@ namespace SelveNex
       _log.Debug( "=> Begin AddinInitialize" );
 
       // add global error listening
-      Application.ThreadException += new ThreadExceptionEventHandler( AppDomain_OnThreadException );
-      AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler( CurrentDomin_OnUnhandledException );
+      Application.ThreadException += new ThreadExceptionEventHandler( Application_OnThreadException );
+      AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler( CurrentDomain_OnUnhandledException );
       TaskScheduler.UnobservedTaskException += new EventHandler<UnobservedTaskExceptionEventArgs>( TaskScheduler_OnUnobservedTaskException );
 
       // allow TLS 1.1 and 1.2, TLS 1.0 is deprecated
@@ -308,7 +308,7 @@ namespace SelveNex
     }
 
     // method is used to handle unhandled exceptions on the app domain
-    private void CurrentDomin_OnUnhandledException( object sender, UnhandledExceptionEventArgs e )
+    private void CurrentDomain_OnUnhandledException( object sender, UnhandledExceptionEventArgs e )
     {
       // ExceptionObject is not guaranteed to be an Exception, so any other object is wrapped to
       // keep the log call uniform.
@@ -317,7 +317,7 @@ namespace SelveNex
     }
 
     // method is used to handle thread exceptions on the app domain
-    private void AppDomain_OnThreadException( object sender, ThreadExceptionEventArgs e )
+    private void Application_OnThreadException( object sender, ThreadExceptionEventArgs e )
     {
       Exception ex = e.Exception;
       _log.Error( ex, "ThreadException {Message}", ex.Message );

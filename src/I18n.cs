@@ -148,8 +148,8 @@ namespace SelveNex
             // Recursion covers nested containers, so calling this once on a form localizes every
             // child control.
             if (control.HasChildren)
-                foreach (var tmp in control.Controls.OfType<Control>())
-                    Localize(tmp);
+                foreach (var child in control.Controls.OfType<Control>())
+                    Localize(child);
         }
     }
 }

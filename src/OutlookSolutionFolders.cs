@@ -48,7 +48,7 @@ namespace SelveNex
 			return _solutionMapiSubFolders.Values.Any(x => OutlookUtils.IsSameFolder(mapiFolder, x));
 		}
 
-		public bool IsInactivSolutionSubFolder(MAPIFolder mapiFolder)
+		public bool IsInactiveSolutionSubFolder(MAPIFolder mapiFolder)
 		{
 			if (IsActiveSolutionFolder(mapiFolder))
 			{

@@ -62,7 +62,7 @@ namespace SelveNex {
         /// be expanded; real subfolders load on first expand. Name and IDs are copied into the node
         /// before the folder is released.
         /// </summary>
-        private void AddSubFoldersToTreeNode(Folders folders, TreeNode? parrentNode) {
+        private void AddSubFoldersToTreeNode(Folders folders, TreeNode? parentNode) {
             MAPIFolder? folder = null;
 
             if (folders != null) {
@@ -77,10 +77,10 @@ namespace SelveNex {
                         TreeNode dummyNode = new TreeNode(I18n.GetText("Loading"));
                         node.Nodes.Add(dummyNode);
 
-                        if (parrentNode == null) {
+                        if (parentNode == null) {
                             treeView.Nodes.Add(node);
                         } else {
-                            parrentNode.Nodes.Add(node);
+                            parentNode.Nodes.Add(node);
                         }
                     } finally {
                         if (folder != null) {

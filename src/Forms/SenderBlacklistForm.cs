@@ -57,7 +57,7 @@ public partial class SenderBlacklistForm : Form
         var solterixDesktopClient = App.Provider.GetRequiredService<ISolterixDesktopClient>();
         // The form's screen bounds are passed so the desktop app can place its dialog over this
         // one.
-        var owner = new Rectangle(Location, Size);
-        solterixDesktopClient.ShowAddressBlacklistDialog(owner, _addresses);
+        var bounds = new Rectangle(Location, Size);
+        solterixDesktopClient.ShowAddressBlacklistDialog(bounds, _addresses);
     }
 }

@@ -36,15 +36,15 @@ namespace SelveNex.SolterixDesktop
         /// <summary>
         /// Constructs a OutlookMailItem from a Outlook MailItem.
         /// </summary>
-        public static OutlookMailItem FromOutlookItem(MailItem x)
+        public static OutlookMailItem FromOutlookItem(MailItem mailItem)
         {
             // CreationTime is used as Date, and State is not set here, so it stays 0.
             return new OutlookMailItem
             {
-                EntryId = x.EntryID,
-                Date = x.CreationTime,
-                Subject = x.Subject,
-                SenderAddress = x.SenderEmailAddress
+                EntryId = mailItem.EntryID,
+                Date = mailItem.CreationTime,
+                Subject = mailItem.Subject,
+                SenderAddress = mailItem.SenderEmailAddress
             };
         }
     }
