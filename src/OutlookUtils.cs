@@ -19,7 +19,7 @@ namespace SelveNex
             {
                 // Find returns null when the item has no RdxArchived property, so an item never
                 // flagged reads as not archived.
-                UserProperty archivedFlag = ((_MailItem)mail).UserProperties.Find("RdxArchived", OlUserPropertyType.olYesNo);
+                UserProperty archivedFlag = mail.UserProperties.Find("RdxArchived", OlUserPropertyType.olYesNo);
                 if (archivedFlag != null)
                 {
                     // An olYesNo property holds a boolean, so the cast matches what
@@ -44,12 +44,12 @@ namespace SelveNex
             {
                 // Add uses the same name and olYesNo type that Find looks up, so HasArchivedFlag
                 // can read this value back.
-                UserProperty archivedFlag = ((_MailItem)mail).UserProperties.Add("RdxArchived", OlUserPropertyType.olYesNo, Type.Missing, Type.Missing);
+                UserProperty archivedFlag = mail.UserProperties.Add("RdxArchived", OlUserPropertyType.olYesNo, Type.Missing, Type.Missing);
                 if (archivedFlag != null)
                 {
                     // Set property ...
                     archivedFlag.Value = true;
-                    ((_MailItem)mail).Save();
+                    mail.Save();
                     // Release handle ...
                     Marshal.ReleaseComObject(archivedFlag);
                 }
@@ -65,12 +65,12 @@ namespace SelveNex
             if (mail != null)
             {
                 // With no property present there is nothing to delete, and the item is not saved.
-                UserProperty archivedFlag = ((_MailItem)mail).UserProperties.Find("RdxArchived", OlUserPropertyType.olYesNo);
+                UserProperty archivedFlag = mail.UserProperties.Find("RdxArchived", OlUserPropertyType.olYesNo);
                 if (archivedFlag != null)
                 {
                     // Remove property
                     archivedFlag.Delete();
-                    ((_MailItem)mail).Save();
+                    mail.Save();
                     // Release handle ...
                     Marshal.ReleaseComObject(archivedFlag);
                 }
