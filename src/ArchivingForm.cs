@@ -117,7 +117,6 @@ namespace SelveNex
 
             try
             {
-                // Same as above.
                 itemList.Clear();
 
                 if (folder == null)
