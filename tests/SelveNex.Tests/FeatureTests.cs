@@ -1,4 +1,4 @@
-// One short test a job of the add-in (shared/DESIGN.md, "Its jobs"), through the module as the start loads it.
+// One short test for each feature of the add-in, through the module as the start loads it.
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -12,11 +12,11 @@ using Xunit;
 namespace SelveNex.Tests
 {
     [Collection("Host")]
-    public class JobTests
+    public class FeatureTests
     {
         private readonly Host _host;
 
-        public JobTests(Host host)
+        public FeatureTests(Host host)
         {
             _host = host;
             Settings.Instance.SetWindowPosition = true;

@@ -134,7 +134,7 @@ namespace SelveNex.Tests
         public void Press(Form form, string button) => Ui(() => ((Button)form.Controls.Find(button, true)[0]).PerformClick());
 
         /// <summary>
-        /// Waits for a handler to return; the bound only keeps a broken job from hanging the run.
+        /// Waits for a handler to return; the bound only keeps a broken handler from hanging the run.
         /// </summary>
         public static void Done(Task task)
         {

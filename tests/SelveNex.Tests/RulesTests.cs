@@ -1,4 +1,4 @@
-// The rules the jobs rest on (issue 7): I18n's fallbacks, Settings written back with defaults, MSG/EML conversion,
+// The rules the features rest on: I18n's fallbacks, Settings written back with defaults, MSG/EML conversion,
 // no auth token → no connection options, the install path order, Debounce and Throttle.
 using System;
 using System.Collections.Concurrent;
