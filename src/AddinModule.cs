@@ -316,7 +316,7 @@ namespace SelveNex
       _log.Error( ex, "UnhandledException: {Message}", ex.Message );
     }
 
-    // method is used to handle thread exceptions on the app domain
+    // method is used to handle exceptions on the Windows Forms UI threads
     private void Application_OnThreadException( object sender, ThreadExceptionEventArgs e )
     {
       Exception ex = e.Exception;
