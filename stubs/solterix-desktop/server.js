@@ -38,8 +38,10 @@ function setMainWindow(shown, args) {
     print(`main-window: ${shown ? 'shown' : 'hidden'} ${JSON.stringify(mainWindow.bounds)}`);
 }
 
-function openDialog(name, args) {
+// The dialog's lines come before its open line, so a reader that has seen the open line has seen them all.
+function openDialog(name, args, lines) {
     dialog = name;
+    lines.forEach(print);
     print(`${name}-dialog: open ${JSON.stringify(args.bounds)}`);
 }
 
@@ -65,15 +67,12 @@ io.on('connection', socket => {
     });
 
     socket.on('show-address-blacklist-dialog', args => {
-        openDialog('blacklist', args);
-        for (const address of args.addresses || []) { print(`  address: ${address}`); }
+        openDialog('blacklist', args, (args.addresses || []).map(address => `  address: ${address}`));
     });
 
     socket.on('show-mail-archiving-dialog', args => {
-        openDialog('archiving', args);
-        for (const mail of args.mails || []) {
-            print(`  mail: ${field(mail, 'entryId')} | ${field(mail, 'subject')} | ${field(mail, 'senderAddress')} | ${field(mail, 'date')}`);
-        }
+        openDialog('archiving', args, (args.mails || []).map(mail =>
+            `  mail: ${field(mail, 'entryId')} | ${field(mail, 'subject')} | ${field(mail, 'senderAddress')} | ${field(mail, 'date')}`));
     });
 
     socket.on('mail-item-exported', args => {
